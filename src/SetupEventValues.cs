@@ -1,0 +1,18 @@
+using UnityEngine.UI;
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+[Serializable]
+public class SetupEventValues : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+	public virtual void Update()
+	{
+	}
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine.UI;
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+[Serializable]
+public class TitleLetter : MonoBehaviour
+{
+	public float timeToDie;
+	public int state;
+	public TitleLetter nextLetter;
+	public bool iAmTheLastOne;
+	public Camera gameCamera;
+	public Canvas theCanvas;
+	public Image crossFader;
+	public AudioSource myAudio;
+	public AudioSource mySoundFX;
+	public AudioSource mynewMusic;
+	public virtual void Start()
+	{
+	}
+	public virtual void Update()
+	{
+		bool b = true;
+		if (state == 1 && Time.time > timeToDie)
+		{
+			if (iAmTheLastOne == b)
+			{
+				theCanvas.gameObject.SetActive(true);
+				gameCamera.gameObject.SetActive(true);
+				crossFader.gameObject.SetActive(true);
+				crossFader.CrossFadeAlpha((int)(0), (int)(2), false);
+				((AudioFader)mySoundFX.GetComponent(typeof(AudioFader))).StartFade((int)(2));
+				mynewMusic.Play();
+			}
+			else
+			{
+				nextLetter.KickOff();
+			}
+			// State 2 keeps this block from running again.
+			state = (int)(2);
+		}
+	}
+	public virtual void KickOff()
+	{
+		timeToDie = Time.time + 2;
+		((Text)GetComponent(typeof(Text))).CrossFadeAlpha((int)(0), (int)(4), true);
+		state = (int)(1);
+	}
+	public virtual void Main()
+	{
+	}
+}

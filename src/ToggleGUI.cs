@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+[Serializable]
+public class ToggleGUI : MonoBehaviour
+{
+	public GameObject obj;
+	public Material flippedMaterial;
+	public virtual void Start()
+	{
+	}
+	public virtual void Update()
+	{
+	}
+	public virtual void Toggle()
+	{
+		bool a = true;
+		// Reads activeInHierarchy, so an obj hidden by an inactive parent is switched on.
+		if (obj.activeInHierarchy == a)
+		{
+			obj.SetActive(false);
+		}
+		else
+		{
+			obj.SetActive(true);
+		}
+	}
+	public virtual void Main()
+	{
+	}
+}
