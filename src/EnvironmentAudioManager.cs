@@ -65,7 +65,7 @@ public class EnvironmentAudioManager : MonoBehaviour
 		else if (alternateKeys == 1)
 		{
 			alternateKeys = 2;
-			mysfx = keyboardSFX[(int)(UnityEngine.Random.Range((keyboardSFX.Length-1f)/3f,(keyboardSFX.Length-1f))*2f/3f)];
+			mysfx = keyboardSFX[(int)(UnityEngine.Random.Range((keyboardSFX.Length-1f)/3f,(keyboardSFX.Length-1f)*2f/3f))];
 		}
 		else
 		{

@@ -26,7 +26,7 @@ public class QTMovie : MonoBehaviour
 	public virtual void AppleLoadMovie(int movieID)
 	{
 		movieLoaded = false;
-		string movieLocation = null;
+		string movieLocation = Application.streamingAssetsPath + "/" + movieID + ".m4v";
 		videoTextureScript.resizeVideoPaths(1);
 		videoTextureScript.videoPaths[0] = movieLocation;
 		videoTextureScript.load();

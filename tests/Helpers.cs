@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds a scene through the start's builders and drives it as a user's actions do.</summary>
+public abstract class SceneTest
+{
+	protected void Load(string scene)
+	{
+		Scenes.Load(scene);
+		UnityEngine.Random.InitState(7);
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid());
+		PlayerLoop.Frame();
+	}
+
+	protected static void Act(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			Program.Act(line);
+		}
+	}
+
+	protected static T Get<T>(string name) where T : Component
+	{
+		return (T)GameObject.Find(name).GetComponent(typeof(T));
+	}
+}
