@@ -452,27 +452,37 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			frameCount++;
 			Input.NextFrame();
-			List<MonoBehaviour> scripts = Scripts();
-			foreach (MonoBehaviour mb in scripts)
+			List<MonoBehaviour> scripts;
+			bool woke = true;
+			// Scripts made while others wake or start are woken and started in the same frame.
+			while (woke)
 			{
-				if (!mb.awoken && mb.gameObject.activeInHierarchy)
+				woke = false;
+				scripts = Scripts();
+				foreach (MonoBehaviour mb in scripts)
 				{
-					mb.awoken = true;
-					Call(mb, "Awake");
-					if (mb.enabled)
+					if (!mb.awoken && mb.gameObject.activeInHierarchy)
 					{
-						Call(mb, "OnEnable");
+						woke = true;
+						mb.awoken = true;
+						Call(mb, "Awake");
+						if (mb.enabled)
+						{
+							Call(mb, "OnEnable");
+						}
+					}
+				}
+				foreach (MonoBehaviour mb in Running(scripts))
+				{
+					if (!mb.started)
+					{
+						woke = true;
+						mb.started = true;
+						Call(mb, "Start");
 					}
 				}
 			}
-			foreach (MonoBehaviour mb in Running(scripts))
-			{
-				if (!mb.started)
-				{
-					mb.started = true;
-					Call(mb, "Start");
-				}
-			}
+			scripts = Scripts();
 			foreach (MonoBehaviour mb in Running(scripts))
 			{
 				Call(mb, "Update");

@@ -14,6 +14,7 @@ public abstract class SceneTest
 		UnityEngine.Random.InitState(7);
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid());
 		PlayerLoop.Frame();
+		PlayerLoop.Frame();
 	}
 
 	protected static void Act(params string[] lines)
