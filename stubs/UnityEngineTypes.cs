@@ -312,11 +312,11 @@ namespace UnityEngine
 
 		public static int loadedLevel;
 
-		/// <summary>Loads nothing; the operation is done after three seconds of game time.</summary>
+		/// <summary>Loads nothing; the operation is done after five seconds of game time.</summary>
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
-			op.doneAt = Time.time + 3f;
+			op.doneAt = Time.time + 5f;
 			return op;
 		}
 
