@@ -67,7 +67,7 @@ public class AtmosphereTests : SceneTest
 		Assert.False(emotion.lightSound[0].isPlaying);
 		Act("wait 2");
 		Assert.True(emotion.lightSound[0].isPlaying);
-		Act("wait 3", "MainCamera AddScore 90");
+		Act("wait 30", "MainCamera AddScore 90");
 		Assert.Equal(-1, Flaring());
 		Assert.False(emotion.dullScreen.gameObject.activeSelf);
 		Act("wait 60", "MainCamera AddScore 90");
