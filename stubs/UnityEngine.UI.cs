@@ -85,10 +85,7 @@ namespace UnityEngine.UI
 			get { return shown; }
 			set
 			{
-				if (value != shown && gameObject.activeInHierarchy)
-				{
-					PlayerLoop.Show(name + ": " + value);
-				}
+				PlayerLoop.ShowText(this, shown, value);
 				shown = value;
 			}
 		}
@@ -168,10 +165,7 @@ namespace UnityEngine.UI
 			get { return shown; }
 			set
 			{
-				if (value != shown && gameObject.activeInHierarchy)
-				{
-					PlayerLoop.Show(name + ": " + value);
-				}
+				PlayerLoop.ShowText(this, shown, value);
 				shown = value;
 			}
 		}

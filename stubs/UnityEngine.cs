@@ -612,6 +612,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Prints a new text that an active object shows.</summary>
+		internal static void ShowText(Component shownBy, string old, string text)
+		{
+			if (text != old && shownBy.gameObject.activeInHierarchy)
+			{
+				Show(shownBy.name + ": " + text);
+			}
+		}
+
 		/// <summary>The plain renderer: prints what the screen would show, once the game runs.</summary>
 		internal static void Show(string line)
 		{
