@@ -453,9 +453,10 @@ namespace UnityEngine
 			frameCount++;
 			Input.NextFrame();
 			List<MonoBehaviour> scripts;
-			bool woke = true;
-			// Scripts made while others wake or start are woken and started in the same frame.
-			while (woke)
+			bool woke;
+			// Scripts made while others wake or start are woken and started in the same frame; the
+			// last pass wakes nothing, so its list is the frame's.
+			do
 			{
 				woke = false;
 				scripts = Scripts();
@@ -482,7 +483,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			scripts = Scripts();
+			while (woke);
 			foreach (MonoBehaviour mb in Running(scripts))
 			{
 				Call(mb, "Update");
