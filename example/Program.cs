@@ -1,9 +1,12 @@
 // The start: does Unity's part for the game's scripts. It builds the named scene, runs the player
 // loop and takes the user's actions from standard input, one a line, until the input ends.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -30,7 +33,7 @@ public static class Program
 	/// <summary>
 	/// One user action, then a frame: "object method [argument]" does what a button or other UI
 	/// event does; "wait seconds" runs frames; "click object" clicks the mouse on it; "slide value"
-	/// drags the slider.
+	/// drags the slider; "look object" prints what the screen shows of it, and runs no frame.
 	/// </summary>
 	public static void Act(string line)
 	{
@@ -38,6 +41,11 @@ public static class Program
 		if (words[0] == "wait")
 		{
 			PlayerLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+			return;
+		}
+		if (words[0] == "look" && words.Length > 1)
+		{
+			Look(Find(words[1]));
 			return;
 		}
 		if (words[0] == "slide")
@@ -57,7 +65,7 @@ public static class Program
 		}
 		else if (words.Length < 2)
 		{
-			Console.WriteLine("an action is: object method [argument], wait seconds, click [object] or slide value");
+			Console.WriteLine("an action is: object method [argument], wait seconds, click [object], slide value or look object");
 			return;
 		}
 		else
@@ -82,6 +90,56 @@ public static class Program
 			Console.WriteLine("no " + name + " on screen");
 		}
 		return found;
+	}
+
+	/// <summary>
+	/// A line a component: its public fields and properties that hold numbers, bools, strings,
+	/// enums, colours or vectors; a graphic's alpha as its CanvasRenderer shows it; "selected" on
+	/// the object that the UI has selected.
+	/// </summary>
+	static void Look(GameObject target)
+	{
+		if (target == null)
+		{
+			return;
+		}
+		foreach (Component c in target.GetComponents(typeof(Component)))
+		{
+			List<string> values = new List<string>();
+			foreach (MemberInfo m in c.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public))
+			{
+				PropertyInfo p = m as PropertyInfo;
+				object value = m is FieldInfo f ? f.GetValue(c) : p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : null;
+				string shown = Shown(value);
+				if (shown != null && m.Name != "name")
+				{
+					values.Add(m.Name + "=" + shown);
+				}
+			}
+			if (c is CanvasRenderer renderer)
+			{
+				values.Add("alpha=" + Shown(renderer.GetColor().a));
+			}
+			if (c is Selectable && EventSystem.current.currentSelectedGameObject == target)
+			{
+				values.Add("selected");
+			}
+			Console.WriteLine(target.name + " " + c.GetType().Name + ": " + string.Join(", ", values));
+		}
+	}
+
+	/// <summary>A plain value as the look line shows it, in the invariant culture; null for others.</summary>
+	static string Shown(object value)
+	{
+		if (value is float || value is double)
+		{
+			return ((IFormattable)value).ToString("0.###", CultureInfo.InvariantCulture);
+		}
+		if (value is Color || value is Vector2 || value is Vector3)
+		{
+			return "(" + string.Join(", ", Array.ConvertAll(value.GetType().GetFields(), f => Shown(f.GetValue(value)))) + ")";
+		}
+		return value is IConvertible ? Convert.ToString(value, CultureInfo.InvariantCulture).Replace("\n", "\\n") : null;
 	}
 
 	static void Call(string objectName, string methodName, string argument)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's value types, built-in components and services (not Unity
 // itself): only the members the scripts call, plus what the host needs to hand on the user's input.
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -150,7 +151,10 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	/// <summary>Plays nothing: a sound counts as playing from the time it was started.</summary>
+	/// <summary>
+	/// Plays nothing: a sound counts as playing from the time it was started, and the plain
+	/// renderer prints each start with its delay and pan.
+	/// </summary>
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
@@ -167,11 +171,18 @@ namespace UnityEngine
 		public void Play()
 		{
 			startsAt = Time.time;
+			Started("");
 		}
 
 		public void PlayDelayed(float delay)
 		{
 			startsAt = Time.time + delay;
+			Started(" in " + delay.ToString("0.##", CultureInfo.InvariantCulture) + " s");
+		}
+
+		void Started(string delay)
+		{
+			PlayerLoop.Show(name + " plays" + delay + (panStereo == 0 ? "" : ", pan " + panStereo.ToString("0.##", CultureInfo.InvariantCulture)));
 		}
 	}
 

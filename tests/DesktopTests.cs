@@ -106,18 +106,25 @@ public class DesktopTests : SceneTest
 	}
 
 	[Fact]
+	public void TheStartShowsSoundsAndWhatALookSees()
+	{
+		string output = Printed("ChatInput Type s", "SettingsButton Toggle", "GlareToggle Click", "ButtonChoice SelectButton", "look Dirt", "look PCButton");
+		Assert.Matches(@"Key\d+ plays, pan -0\.52\n", output);
+		Assert.Matches(@"Dirt Image: color=\(1, 1, 1, -?[\d.]+\), enabled=False\n", output);
+		Assert.Contains("Dirt CanvasRenderer: alpha=1\n", output);
+		Assert.Contains("PCButton Button: interactable=True, enabled=True, selected\n", output);
+	}
+
+	[Fact]
 	public void SaveExistsDeleteSaveAndDebugDump()
 	{
 		SaveLoad saveLoad = Get<SaveLoad>("SaveLoad");
 		Assert.False(saveLoad.SaveExists());
 		Act("Results/Clip0 JustBeenClicked", "SaveLoad Save");
 		Assert.True(saveLoad.SaveExists());
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		Act("SaveLoad DebugDump", "SaveLoad DeleteSave");
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Contains("flag(0) = True", output.ToString());
-		Assert.Contains("flag(1) = False", output.ToString());
+		string output = Printed("SaveLoad DebugDump", "SaveLoad DeleteSave");
+		Assert.Contains("flag(0) = True", output);
+		Assert.Contains("flag(1) = False", output);
 		Assert.False(saveLoad.SaveExists());
 	}
 }

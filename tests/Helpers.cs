@@ -25,6 +25,22 @@ public abstract class SceneTest
 		}
 	}
 
+	/// <summary>What the actions print.</summary>
+	protected static string Printed(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			Act(lines);
+		}
+		finally
+		{
+			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+		}
+		return output.ToString();
+	}
+
 	protected static T Get<T>(string name) where T : Component
 	{
 		return (T)GameObject.Find(name).GetComponent(typeof(T));
