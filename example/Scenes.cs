@@ -139,6 +139,7 @@ public static class Scenes
 		}
 		em.lightSound = Sounds("FlareSound", 3, cam);
 		em.dullScreen = Hide(Add<CanvasGroup>("DullScreen", ui));
+		em.dullScreen.alpha = 0;
 		em.environmentSounds = Sounds("Ambience", 2, cam);
 		foreach (AudioSource s in em.environmentSounds)
 		{
@@ -151,7 +152,7 @@ public static class Scenes
 		LightFlicker flicker = faceLight.gameObject.AddComponent<LightFlicker>();
 		flicker.myLight = faceLight;
 
-		GameObject chatWindow = Make("ChatWindow", panel);
+		GameObject chatWindow = Hide(Make("ChatWindow", panel));
 		ChatBox chat = Add<ChatBox>("Chat", chatWindow);
 		chat.faceLight = faceLight;
 		chat.chimeSFX = Add<AudioSource>("Chime", chatWindow);
@@ -168,6 +169,7 @@ public static class Scenes
 		ChatIconMaster chatIcon = Add<ChatIconMaster>("ChatIcon", db.desktopContainer);
 		((Image)chatIcon.gameObject.AddComponent(typeof(Image))).color = new Color(1f, 1f, 1f, 0f);
 		chatIcon.soundFX = Add<AudioSource>("ChatIconSound", chatIcon.gameObject);
+		((ToggleGUI)chatIcon.gameObject.AddComponent(typeof(ToggleGUI))).obj = chatWindow;
 
 		GameObject othelloWindow = Make("OthelloWindow", panel);
 		OthelloController othello = Add<OthelloController>("Othello", othelloWindow);

@@ -64,6 +64,7 @@ public class AtmosphereTests : SceneTest
 		int first = Flaring();
 		Assert.Equal(0, first);
 		Assert.True(emotion.dullScreen.gameObject.activeSelf);
+		Assert.Equal(0, emotion.dullScreen.alpha);
 		Assert.False(emotion.lightSound[0].isPlaying);
 		Act("wait 2");
 		Assert.True(emotion.lightSound[0].isPlaying);
@@ -120,7 +121,7 @@ public class AtmosphereTests : SceneTest
 	[Fact]
 	public void SoundsFollowMouseKeysAndEnter()
 	{
-		Act("click");
+		Act("click", "ChatIcon Toggle");
 		Assert.Equal(0, Playing(env.mouseDownSFX));
 		Assert.Equal(0, Playing(env.mouseUpSFX));
 		Act("ChatInput Type s");
@@ -155,7 +156,7 @@ public class AtmosphereTests : SceneTest
 	{
 		LightFlicker flicker = Get<LightFlicker>("FaceLight");
 		Act("wait 10");
-		Assert.InRange(flicker.myLight.intensity, 0.1f, 0.6f);
+		Assert.InRange(flicker.myLight.intensity, flicker.baseLight, flicker.baseLight + flicker.delta);
 		Image dirt = Get<Image>("Dirt");
 		float t = Time.time;
 		float wave = Mathf.Sin(t * 10) * Mathf.Cos(t * 20);

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ChatTests : SceneTest
@@ -10,17 +7,8 @@ public class ChatTests : SceneTest
 	public ChatTests()
 	{
 		Load("desktop");
+		Act("ChatIcon Toggle");
 		chat = Get<ChatBox>("Chat");
-	}
-
-	List<string> Lines()
-	{
-		List<string> lines = new List<string>();
-		foreach (Transform t in chat.myTextContainer.transform)
-		{
-			lines.Add(((Text)t.GetComponent(typeof(Text))).text);
-		}
-		return lines;
 	}
 
 	static void Say(string keys, float wait)
@@ -31,17 +19,17 @@ public class ChatTests : SceneTest
 	[Fact]
 	public void YesLeadsToTheMotherQuestionAndTheAnswerLocksOff()
 	{
-		Assert.Contains("SB: Como está indo aí?", Lines());
+		Assert.Contains("SB: Como está indo aí?", ChatLines());
 		Assert.True(chat.chimeSFX.isPlaying);
 		Act("ChatInput Type Sxm");
 		Assert.Equal("s", chat.myInputField.text);
 		Say("im", 4.1f);
-		Assert.Contains("Arquivo_PC: sim", Lines());
+		Assert.Contains("Arquivo_PC: sim", ChatLines());
 		Assert.Equal("MotherQuestion", chat.state);
-		Assert.Contains("o que ela fez?", Lines());
+		Assert.Contains("o que ela fez?", ChatLines());
 		Assert.True(chat.myInputField.interactable);
 		Say("não", 3.6f);
-		Assert.Contains("SB: Isso é compreensível, Sarah.", Lines());
+		Assert.Contains("SB: Isso é compreensível, Sarah.", ChatLines());
 		Act("wait 1.1");
 		Assert.Equal("LockedOff", chat.state);
 		Assert.True(chat.myChatButton.gameObject.activeSelf);
@@ -53,8 +41,8 @@ public class ChatTests : SceneTest
 	public void NoWaitsLogsOffAndRebootPingsAgainInVariants()
 	{
 		Say("n", 2.1f);
-		Assert.Contains("Arquivo_PC: não", Lines());
-		Assert.Contains("SB: Ok. Vou esperar um pouco mais.", Lines());
+		Assert.Contains("Arquivo_PC: não", ChatLines());
+		Assert.Contains("SB: Ok. Vou esperar um pouco mais.", ChatLines());
 		Act("wait 1.1");
 		Assert.Equal("NeedsReboot", chat.state);
 		Assert.False(chat.myInputField.interactable);
@@ -62,11 +50,11 @@ public class ChatTests : SceneTest
 		Act("Chat reboot", "wait 2.1");
 		Assert.False(chat.myChatButton.gameObject.activeSelf);
 		Assert.Equal("SecondPing", chat.state);
-		Assert.Contains("SB: Hei. Terminou?", Lines());
+		Assert.Contains("SB: Hei. Terminou?", ChatLines());
 		Say("não", 2.1f);
-		Assert.Contains("SB: Ok. Leve o tempo que precisar.", Lines());
+		Assert.Contains("SB: Ok. Leve o tempo que precisar.", ChatLines());
 		Act("wait 1.1", "Chat reboot", "wait 2.1");
-		Assert.Contains("SB: Hei. Acabou?", Lines());
+		Assert.Contains("SB: Hei. Acabou?", ChatLines());
 		Say("sim", 4.1f);
 		Assert.Equal("MotherQuestion", chat.state);
 		Assert.False(chat.userOfflineMsg.gameObject.activeSelf);
@@ -75,9 +63,9 @@ public class ChatTests : SceneTest
 	[Fact]
 	public void EmptySubmitAndEarlyRebootDoNothing()
 	{
-		int count = Lines().Count;
+		int count = ChatLines().Count;
 		Act("Chat SubmitChat", "Chat reboot", "wait 5");
-		Assert.Equal(count, Lines().Count);
+		Assert.Equal(count, ChatLines().Count);
 		Assert.Equal("FirstPing", chat.state);
 		Assert.Equal(0, chat.waitingForResponse);
 		Assert.False(chat.userOfflineMsg.gameObject.activeSelf);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -58,7 +59,7 @@ public class DesktopTests : SceneTest
 	public void LoadRestoresWhatSaveWrote()
 	{
 		Act("Results/Clip1 JustBeenClicked", "Results/Clip1 AddToFavorites", "SettingsButton Toggle", "SubsToggle Click");
-		Act("Search Type fita", "ChatInput Type sim", "Chat SubmitChat", "wait 4.1");
+		Act("Search Type fita", "ChatIcon Toggle", "ChatInput Type sim", "Chat SubmitChat", "wait 4.1");
 		((ArrayList)db.dataUID[0])[7] = "suspeito";
 		db.historyList.Add("mãe");
 		db.summaryText.text = "2 resultados";
@@ -69,11 +70,14 @@ public class DesktopTests : SceneTest
 		RectTransform notes = (RectTransform)GameObject.Find("Notes").transform;
 		notes.SetParent(db.recycleBin.transform);
 		notes.anchoredPosition = new Vector2(5, 6);
+		List<string> chatLines = ChatLines();
 		Act("SaveLoad Save");
 		Assert.True(File.Exists(Application.persistentDataPath + "/SaveData.cjc"));
 
 		Scenes.Load("desktop");
-		Act("wait 0.1", "SaveLoad Load", "wait 1");
+		PlayerLoop.Frame();
+		Act("SaveLoad Load", "wait 1");
+		Assert.Equal(chatLines, ChatLines());
 		db = Get<NewUIDatabase>("Database");
 		ChatBox chat = Get<ChatBox>("Chat");
 		Assert.Equal("suspeito", ((ArrayList)db.dataUID[0])[7]);
@@ -108,7 +112,7 @@ public class DesktopTests : SceneTest
 	[Fact]
 	public void TheStartShowsSoundsAndWhatALookSees()
 	{
-		string output = Printed("ChatInput Type s", "SettingsButton Toggle", "GlareToggle Click", "ButtonChoice SelectButton", "look Dirt", "look PCButton");
+		string output = Printed("ChatIcon Toggle", "ChatInput Type s", "SettingsButton Toggle", "GlareToggle Click", "ButtonChoice SelectButton", "look Dirt", "look PCButton");
 		Assert.Matches(@"Key\d+ plays, pan -0\.52\n", output);
 		Assert.Matches(@"Dirt Image: color=\(1, 1, 1, -?[\d.]+\), enabled=False\n", output);
 		Assert.Contains("Dirt CanvasRenderer: alpha=1\n", output);

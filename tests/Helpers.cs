@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,6 +41,17 @@ public abstract class SceneTest
 			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
 		}
 		return output.ToString();
+	}
+
+	/// <summary>The chat's lines, top to bottom.</summary>
+	protected static List<string> ChatLines()
+	{
+		List<string> lines = new List<string>();
+		foreach (Transform t in GameObject.Find("ChatLines").transform)
+		{
+			lines.Add(((Text)t.GetComponent(typeof(Text))).text);
+		}
+		return lines;
 	}
 
 	protected static T Get<T>(string name) where T : Component
