@@ -225,6 +225,9 @@ public class OthelloController : MonoBehaviour
 	public virtual void ResetGame()
 	{
 		winPanel.SetActive(false);
+		playerID = 1;
+		myText.text = "VEZ DO JOGADOR 1!";
+		myText.color = Color.red;
 		StartCoroutine(DeleteGame());
 	}
 	/// <summary>

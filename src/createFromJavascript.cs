@@ -12,8 +12,8 @@ public class createFromJavascript : MonoBehaviour {
 		GameObject go = GameObject.CreatePrimitive(PrimitiveType.Quad);
 		go.name = "videoTextureGO";
 		go.transform.position = new Vector3(0, 1, 2);
-		// Rotated so the quad faces the view from its position.
-		go.transform.eulerAngles = new Vector3(90, 180, 0);
+		// A quad stands upright facing -Z, so unrotated it faces the view from its position.
+		go.transform.eulerAngles = new Vector3(0, 0, 0);
 		
 		go.GetComponent<Renderer>().material = new Material(Shader.Find("Unlit/Transparent"));
 		VideoTexture vt1 = go.AddComponent<VideoTexture>() as VideoTexture;

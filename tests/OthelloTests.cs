@@ -114,5 +114,7 @@ public class OthelloTests : SceneTest
 		Assert.Equal("J1: 2", game.redText.text);
 		Assert.Equal("J2: 2", game.blueText.text);
 		Assert.Equal(2, game.buttonArray[28].value);
+		Assert.Equal(1, game.playerID);
+		Assert.Equal("VEZ DO JOGADOR 1!", game.myText.text);
 	}
 }

@@ -68,6 +68,7 @@ public class OtherSceneTests : SceneTest
 		Assert.Equal(0.5f, quad.VideoVolume);
 		Assert.Equal(VideoTexture.VideoLoopType.None, quad.LoopType);
 		Assert.Equal("Unlit/Transparent", quad.GetComponent<Renderer>().material.shader.name);
+		Assert.Equal(0f, quad.transform.eulerAngles.x);
 		Assert.True(quad.playTime > 0);
 		Act("click videoTextureGO");
 		Assert.True(quad.IsPaused);
