@@ -31,21 +31,21 @@ public class EnvironmentAudioManager : MonoBehaviour
 	{
 		if (i == 0)
 		{
-			mouseDownSFX[(UnityEngine.Random.Range(0,mouseDownSFX.Length-1))].Play();
+			mouseDownSFX[(UnityEngine.Random.Range(0,mouseDownSFX.Length))].Play();
 		}
 		else
 		{
-			mouseUpSFX[(UnityEngine.Random.Range(0,mouseUpSFX.Length-1))].Play();
+			mouseUpSFX[(UnityEngine.Random.Range(0,mouseUpSFX.Length))].Play();
 		}
 	}
 	
 	public virtual  void  EnterKey (){
 		if (!turnOffAudio)
-			enterSFX[(UnityEngine.Random.Range(0,enterSFX.Length-1))].Play();
+			enterSFX[(UnityEngine.Random.Range(0,enterSFX.Length))].Play();
 	}
 	
 	public virtual  void  DriveGurgle (){    
-		gurgleSFX[(UnityEngine.Random.Range(0,gurgleSFX.Length-1))].Play();
+		gurgleSFX[(UnityEngine.Random.Range(0,gurgleSFX.Length))].Play();
 	}
 	
 	public virtual  void  PlayKeyboardClick (){

@@ -7,7 +7,7 @@ public class LightFlicker : MonoBehaviour
 	public float baseLight = 4.50f;
 	public float delta = 0.50f;
 	public bool changeColor = false;
-	public int changeColorTime = 0;
+	public float changeColorTime = 0;
 	
 	public virtual  void  Start (){    
 	}
@@ -28,8 +28,8 @@ public class LightFlicker : MonoBehaviour
 					{
 						myLight.color = Color.red;
 					}
-					// The int cast truncates, so at 3.7 s the next swap waits until after 4 s.
-					changeColorTime = (int)(Time.time+0.50f);
+					// The next swap waits half a second.
+					changeColorTime = Time.time+0.50f;
 				}
 			}
 			else

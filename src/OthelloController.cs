@@ -202,6 +202,11 @@ public class OthelloController : MonoBehaviour
 	}
 	public virtual void EndOfGame()
 	{
+		// A full board has already ended the game in CountScores.
+		if (winPanel.activeSelf)
+		{
+			return;
+		}
 		winPanel.SetActive(true);
 		winSoundFX.Play();
 		if (redScore > blueScore)

@@ -208,15 +208,21 @@ public class SaveLoad : MonoBehaviour
 		
 		
 		
-        FileStream file = File.Open(filePath, FileMode.OpenOrCreate);
+        FileStream file = File.Open(filePath, FileMode.Create);
         BinaryFormatter bf = new BinaryFormatter();
 		
 		// See: http://stackoverflow.com/questions/661871/system-runtime-serialization-serializationexception-type-not-found-when-trying
         // Deserialize.  Need to write a custom version deserialize to do so. Save file would break.
         bf.Binder = new VersionDeserializationBinder();
 
-        bf.Serialize(file, saveData);
-        file.Close();
+        try
+        {
+            bf.Serialize(file, saveData);
+        }
+        finally
+        {
+            file.Close();
+        }
     }
 
     public virtual void Load()
@@ -255,9 +261,14 @@ public class SaveLoad : MonoBehaviour
         // See: http://stackoverflow.com/questions/661871/system-runtime-serialization-serializationexception-type-not-found-when-trying
         // Deserialize.  Need to write a custom version deserialize to do so. Save file would break.
         bf.Binder = new VersionDeserializationBinder();
-        saveData = ((SaveData)(bf.Deserialize(file)));
-
-        file.Close();
+        try
+        {
+            saveData = ((SaveData)(bf.Deserialize(file)));
+        }
+        finally
+        {
+            file.Close();
+        }
         
         myMegaDatabase.favedClips = (Array)(System.Array)saveData.playerFaves;
 

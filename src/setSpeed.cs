@@ -19,8 +19,9 @@ public class setSpeed : MonoBehaviour {
 	
 	void OnGUI () {
 		speed = GUI.HorizontalSlider(new Rect (25, 25, 100, 30), speed, 0.0f, 4.0f);
-		// Only writes when the GUI changed, so the speed is not set on every GUI event.
-		if (GUI.changed) {
+		// Only writes when the GUI changed, so the speed is not set on every GUI event, and only to a
+		// VideoTexture that Start found.
+		if (GUI.changed && myTextureObject) {
 			myTextureObject.VideoSpeed = speed;
 		}
 	}

@@ -122,8 +122,8 @@ public class AtmosphereTests : SceneTest
 	public void SoundsFollowMouseKeysAndEnter()
 	{
 		Act("click", "ChatIcon Toggle");
-		Assert.Equal(0, Playing(env.mouseDownSFX));
-		Assert.Equal(0, Playing(env.mouseUpSFX));
+		Assert.NotEqual(-1, Playing(env.mouseDownSFX));
+		Assert.NotEqual(-1, Playing(env.mouseUpSFX));
 		Act("ChatInput Type s");
 		Assert.Equal((6f / 39f * 2 - 1) * 0.75f, env.keyboardSFX[Playing(env.keyboardSFX)].panStereo, 4);
 		Act("ChatInput Type \\b");
@@ -132,8 +132,8 @@ public class AtmosphereTests : SceneTest
 		Act("EnvSound PlayKeyboardClick");
 		Assert.Equal(0.5f, env.keyboardSFX[Playing(env.keyboardSFX)].panStereo);
 		Act("ChatInput Type s", "Chat SubmitChat", "EnvSound DriveGurgle");
-		Assert.Equal(0, Playing(env.enterSFX));
-		Assert.Equal(0, Playing(env.gurgleSFX));
+		Assert.NotEqual(-1, Playing(env.enterSFX));
+		Assert.NotEqual(-1, Playing(env.gurgleSFX));
 		Playing(env.keyboardSFX);
 		env.turnOffAudio = true;
 		Act("EnvSound PlayKeyboardClick", "EnvSound EnterKey");
@@ -164,7 +164,10 @@ public class AtmosphereTests : SceneTest
 		flicker.changeColor = true;
 		Act("wait 1");
 		Color first = flicker.myLight.color;
-		Act("wait 2");
+		for (int i = 0; i < 40 && flicker.myLight.color == first; i++)
+		{
+			PlayerLoop.Frame();
+		}
 		Assert.NotEqual(first, flicker.myLight.color);
 		Assert.True(flicker.myLight.color == Color.red || flicker.myLight.color == Color.blue);
 	}

@@ -48,7 +48,7 @@ public class OtherSceneTests : SceneTest
 		Assert.Equal(last, label.text);
 		LoadingBar bar = Get<LoadingBar>("LoadingBar");
 		Act("LoadingBar StartBar 5");
-		Assert.True(bar.envSound.gurgleSFX[0].isPlaying);
+		Assert.True(System.Array.Exists(bar.envSound.gurgleSFX, s => s.isPlaying));
 		Assert.Equal(5, bar.loadBar.rectTransform.sizeDelta.x);
 		Act("wait 2.5");
 		Assert.Equal(80, bar.loadBar.rectTransform.sizeDelta.x);
