@@ -17,12 +17,11 @@ public class AnimatedLoad : MonoBehaviour {
 	}
 	
 	IEnumerator LoadTheGame () {
-		bool isdone = true;
 		async = Application.LoadLevelAsync("BROKEN_SCENE");
 		print ("Started load!");
 		// Polls every frame until the load finishes; the label only changes after more than one
 		// second has accumulated.
-		while (async.isDone != isdone) {
+		while (!async.isDone) {
 			addedtime += Time.deltaTime;
 			print (addedtime);
 			if (addedtime > 1.0f) {

@@ -203,8 +203,7 @@ public class ChatBox : MonoBehaviour {
 	public void SubmitChat() {
 		string t = myInputField.text;
 		// Empty submissions are ignored.
-		if (t == string.Empty);
-		 else {
+		if (t != string.Empty) {
 			myEnvSound.EnterKey();
 				bool foundAnySimilarStrings = false;
 				string bestMatchStr = string.Empty;

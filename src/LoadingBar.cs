@@ -18,8 +18,7 @@ public class LoadingBar : MonoBehaviour
 
     public virtual void Update()
     {
-        bool always = true;
-        if (working == always)
+        if (working)
         {
             if (Time.time < timeToDie)
             {

@@ -62,7 +62,6 @@ public class OthelloController : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator PlayMove(int id, OthelloButton but)
 	{
-		bool b = true;
 		// Cell id 35 gives x = 3, y = 4.
 		int x = id % (int)(8);
 		int y = id / (int)(8);
@@ -85,7 +84,7 @@ public class OthelloController : MonoBehaviour
 		yield return null;
 		// CanPlayerMove also repaints the hint crosses, so every call refreshes the board for the
 		// player it checks.
-		if (CanPlayerMove() != b)
+		if (!CanPlayerMove())
 		{
 			print("MOVIMENTO INVÁLIDO!");
 			if (playerID == 1)
@@ -96,7 +95,7 @@ public class OthelloController : MonoBehaviour
 			{
 				playerID = 1;
 			}
-			if (CanPlayerMove() != b)
+			if (!CanPlayerMove())
 			{
 				EndOfGame();
 			}

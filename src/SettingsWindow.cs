@@ -36,11 +36,7 @@ public class SettingsWindow : MonoBehaviour
 	}
 	public virtual void RefreshSettings()
 	{
-		bool a = true;
-		if (alreadyRefreshedThisFrame == a)
-		{
-		}
-		else
+		if (!alreadyRefreshedThisFrame)
 		{
 			alreadyRefreshedThisFrame = true;
 			// Setting isOn can fire the toggles' change events, and the guard blocks a second
@@ -51,11 +47,10 @@ public class SettingsWindow : MonoBehaviour
 	}
 	public virtual void ChangeGlareoption()
 	{
-		bool a = true;
 		myDB.glareEnabled = glareToggle.isOn;
 		// Turning the glare option on hides the overlay images and turns the lens effects off, and
 		// turning it off restores them.
-		if (glareToggle.isOn == a)
+		if (glareToggle.isOn)
 		{
 			dirtImage.enabled = false;
 			scanImage.enabled = false;

@@ -21,10 +21,9 @@ public class TitleLetter : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool b = true;
 		if (state == 1 && Time.time > timeToDie)
 		{
-			if (iAmTheLastOne == b)
+			if (iAmTheLastOne)
 			{
 				theCanvas.gameObject.SetActive(true);
 				gameCamera.gameObject.SetActive(true);

@@ -15,9 +15,8 @@ public class ToggleGUI : MonoBehaviour
 	}
 	public virtual void Toggle()
 	{
-		bool a = true;
 		// Reads activeInHierarchy, so an obj hidden by an inactive parent is switched on.
-		if (obj.activeInHierarchy == a)
+		if (obj.activeInHierarchy)
 		{
 			obj.SetActive(false);
 		}
