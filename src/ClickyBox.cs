@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 [Serializable]
 public class ClickyBox : MonoBehaviour
 {
@@ -24,7 +23,7 @@ public class ClickyBox : MonoBehaviour
         var enumerator = transform.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            Transform thisChild = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            Transform thisChild = (Transform)enumerator.Current;
             // Unity defers Destroy to the end of the frame, so the children stay in place while
             // the loop enumerates them.
             Destroy(thisChild.gameObject);

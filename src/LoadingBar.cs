@@ -25,8 +25,8 @@ public class LoadingBar : MonoBehaviour
                 // calculate rect transform
                 float xLength = (1 - (timeToDie - Time.time) / (timeDelta)) * 155;
                 // bump down to nearest tick
-                int xTicks = ((int)((xLength) / (15)));
-                float xSize = ((float)(((float)(xTicks * 15)) + 5));
+                int xTicks = (int)(xLength / 15);
+                float xSize = xTicks * 15 + 5;
 
                 loadBar.rectTransform.sizeDelta = new Vector2(xSize, 11);
             }

@@ -11,7 +11,7 @@ public class OthelloButton : MonoBehaviour
 	
     public virtual void Start()
     {
-        controller = ((OthelloController)(((Component)((Component)this).transform.parent).GetComponent(typeof(OthelloController))));
+        controller = (OthelloController)transform.parent.GetComponent(typeof(OthelloController));
     }
 
     public virtual void Update()

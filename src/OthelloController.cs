@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
@@ -40,21 +39,21 @@ public class OthelloController : MonoBehaviour
 	public virtual int BoardValue(int x, int y)
 	{
 		// Row-major index, e.g. (3, 4) maps to 3 + 4 * 8 = 35.
-		return buttonArray[x + y * (int)(8)].value;
+		return buttonArray[x + y * 8].value;
 	}
 	public virtual void SetBoardValue(int x, int y, int val)
 	{
-		buttonArray[x + y * (int)(8)].value = val;
+		buttonArray[x + y * 8].value = val;
 		// Any value other than 1 gets the blue sprite, so only 1 and 2 should be written here.
-		if (val == (int)(1))
+		if (val == 1)
 		{
-			((Image)buttonArray[x + y * (int)(8)].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(redSprite, new Rect(0f, 0f, (float)(32), (float)(32)), new Vector2(0.5f, 0.5f), 1f);
+			((Image)buttonArray[x + y * 8].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(redSprite, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 		}
 		else
 		{
-			((Image)buttonArray[x + y * (int)(8)].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(blueSprite, new Rect(0f, 0f, (float)(32), (float)(32)), new Vector2(0.5f, 0.5f), 1f);
+			((Image)buttonArray[x + y * 8].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(blueSprite, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 		}
-		((Image)buttonArray[x + y * (int)(8)].GetComponent(typeof(Image))).color = new Color(1f, 1f, 1f, 1f);
+		((Image)buttonArray[x + y * 8].GetComponent(typeof(Image))).color = new Color(1f, 1f, 1f, 1f);
 	}
 	/// <summary>
 	/// Plays cell id for the current player, then skips a player who has no legal move and ends the
@@ -63,8 +62,8 @@ public class OthelloController : MonoBehaviour
 	public virtual IEnumerator PlayMove(int id, OthelloButton but)
 	{
 		// Cell id 35 gives x = 3, y = 4.
-		int x = id % (int)(8);
-		int y = id / (int)(8);
+		int x = id % 8;
+		int y = id / 8;
 		// Passing true makes IsValid flip the captured discs as it checks; an illegal click leaves
 		// the turn unchanged.
 		if (IsValid(x, y, playerID, true))
@@ -120,25 +119,25 @@ public class OthelloController : MonoBehaviour
 		bool c = false;
 		for (int i = 0; i < 64; i++)
 		{
-			if (buttonArray[i].value == (int)(0))
+			if (buttonArray[i].value == 0)
 			{
-				if (IsValid(i % (int)(8), i / (int)(8), playerID, false))
+				if (IsValid(i % 8, i / 8, playerID, false))
 				{
 					if (playerID == 1)
 					{
-						((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(cross, new Rect(0f, 0f, (float)(32), (float)(32)), new Vector2(0.5f, 0.5f), 1f);
+						((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(cross, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 						((Image)buttonArray[i].GetComponent(typeof(Image))).color = new Color(1f, 0f, 0f, 1f);
 					}
 					else
 					{
-						((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(cross, new Rect(0f, 0f, (float)(32), (float)(32)), new Vector2(0.5f, 0.5f), 1f);
+						((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(cross, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 						((Image)buttonArray[i].GetComponent(typeof(Image))).color = new Color(118f / 255f, 0f, 1f, 1f);
 					}
 					c = true;
 				}
 				else
 				{
-					((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(tile, new Rect(0f, 0f, (float)(32), (float)(32)), new Vector2(0.5f, 0.5f), 1f);
+					((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(tile, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 					((Image)buttonArray[i].GetComponent(typeof(Image))).color = new Color(1f, 1f, 1f, 1f);
 				}
 			}
@@ -153,12 +152,12 @@ public class OthelloController : MonoBehaviour
 	{
 		for (int i = 0; i < 64; i++)
 		{
-			Button but = (Button)Instantiate(buttonPrefab);
-			((Button)but).transform.SetParent(transform);
-			RectTransform butRect = (RectTransform)((Button)but).GetComponent(typeof(RectTransform));
+			Button but = Instantiate(buttonPrefab);
+			but.transform.SetParent(transform);
+			RectTransform butRect = (RectTransform)but.GetComponent(typeof(RectTransform));
 			// Cell 9 sits at (32, -32).
-			butRect.anchoredPosition = new Vector2((float)(i % (int)(8)) * 32f, (float)(-(i / (int)(8)) * 32));
-			OthelloButton butOB = (OthelloButton)((Button)but).gameObject.GetComponent(typeof(OthelloButton));
+			butRect.anchoredPosition = new Vector2((i % 8) * 32f, -(i / 8) * 32);
+			OthelloButton butOB = (OthelloButton)but.gameObject.GetComponent(typeof(OthelloButton));
 			butOB.myID = i;
 			buttonArray[i] = butOB;
 		}
@@ -169,29 +168,29 @@ public class OthelloController : MonoBehaviour
 		// Hints are drawn a frame after the board is built.
 		yield return null;
 		CanPlayerMove();
-		redScore = (int)(2);
-		blueScore = (int)(2);
+		redScore = 2;
+		blueScore = 2;
 		UpdateScoreGUI();
 	}
 	public virtual void CountScores()
 	{
-		int redCount = (int)(0);
-		int blueCount = (int)(0);
+		int redCount = 0;
+		int blueCount = 0;
 		for (int i = 0; i < 64; i++)
 		{
-			if (buttonArray[i].value == (int)(1))
+			if (buttonArray[i].value == 1)
 			{
 				redCount++;
 				continue;
 			}
-			if (buttonArray[i].value == (int)(2))
+			if (buttonArray[i].value == 2)
 			{
 				blueCount++;
 				continue;
 			}
 		}
-		redScore = (int)(redCount);
-		blueScore = (int)(blueCount);
+		redScore = redCount;
+		blueScore = blueCount;
 		UpdateScoreGUI();
 		// A full board ends the game here, before PlayMove checks whether anyone can move.
 		if (redScore + blueScore == 64)
@@ -223,7 +222,7 @@ public class OthelloController : MonoBehaviour
 			((Text)winPanel.GetComponentInChildren(typeof(Text))).text = "EMPATE!";
 			((Text)winPanel.GetComponentInChildren(typeof(Text))).color = new Color(0.5f, 0f, 0.5f, 1f);
 			// Only a draw unlocks this achievement.
-			myDB.DoSteamAchievement((string)("Achievement_Game_Draw"));
+			myDB.DoSteamAchievement("Achievement_Game_Draw");
 		}
 	}
 	public virtual void ResetGame()
@@ -250,8 +249,8 @@ public class OthelloController : MonoBehaviour
 	}
 	public virtual void UpdateScoreGUI()
 	{
-		redText.text = (string)("J1: ") + redScore;
-		blueText.text = (string)("J2: ") + blueScore;
+		redText.text = "J1: " + redScore;
+		blueText.text = "J2: " + blueScore;
 	}
 	/// <summary>
 	/// Tests whether colour may play at (x, y); with change_ok it also flips every line it
@@ -260,10 +259,10 @@ public class OthelloController : MonoBehaviour
 	public virtual bool IsValid(int x, int y, int colour, bool change_ok)
 	{
 		// Clamps the 3x3 neighbourhood to the board, so edge cells scan fewer neighbours.
-		int x1 = (int)((x <= 0) ? 0 : (x - 1));
-		int y1 = (int)((y <= 0) ? 0 : (y - 1));
-		int x2 = (int)((x >= 7) ? 7 : (x + 1));
-		int y2 = (int)((y >= 7) ? 7 : (y + 1));
+		int x1 = (x <= 0) ? 0 : (x - 1);
+		int y1 = (y <= 0) ? 0 : (y - 1);
+		int x2 = (x >= 7) ? 7 : (x + 1);
+		int y2 = (y >= 7) ? 7 : (y + 1);
 		bool valid = false;
 		if (BoardValue(x, y) != 0)
 		{
@@ -277,19 +276,19 @@ public class OthelloController : MonoBehaviour
 				{
 					continue;
 				}
-				int sec = (int)(BoardValue(i, j));
+				int sec = BoardValue(i, j);
 				// A direction is followed only if the adjacent disc belongs to the opponent.
 				if (sec == 0 || sec == colour)
 				{
 					continue;
 				}
-				int xdir = (int)(i - x);
-				int ydir = (int)(j - y);
-				int mulitplier = (int)(1);
+				int xdir = i - x;
+				int ydir = j - y;
+				int mulitplier = 1;
 				while (true)
 				{
-					int xValue = (int)(x + mulitplier * xdir);
-					int yValue = (int)(y + mulitplier * ydir);
+					int xValue = x + mulitplier * xdir;
+					int yValue = y + mulitplier * ydir;
 					if (xValue < 0 || yValue < 0 || xValue > 7 || yValue > 7)
 					{
 						break;
@@ -306,11 +305,11 @@ public class OthelloController : MonoBehaviour
 						int step = 0;
 						if (change_ok)
 						{
-							step = (int)(1);
+							step = 1;
 							while (step < mulitplier)
 							{
-								int xV = (int)(x + step * xdir);
-								int yV = (int)(y + step * ydir);
+								int xV = x + step * xdir;
+								int yV = y + step * ydir;
 								// Flips one captured disc; the played cell itself is set by the
 								// caller.
 								SetBoardValue(xV, yV, colour);

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]
@@ -12,7 +11,7 @@ public class QTMovie : MonoBehaviour
 	public virtual void VideoTextureLoaded()
 	{
 		// The texture is assigned only after loading finishes.
-		img.texture = (Texture)videoTextureScript.RenderTex;
+		img.texture = videoTextureScript.RenderTex;
 		movieLoaded = true;
 	}
 	public virtual void PlayMovie()

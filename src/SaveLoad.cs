@@ -270,9 +270,9 @@ public class SaveLoad : MonoBehaviour
             file.Close();
         }
         
-        myMegaDatabase.favedClips = (Array)(System.Array)saveData.playerFaves;
+        myMegaDatabase.favedClips = saveData.playerFaves;
 
-        myMegaDatabase.historyList = (Array)(System.Array)saveData.playerHistory;
+        myMegaDatabase.historyList = saveData.playerHistory;
         
         myMegaDatabase.databaseMaximumQuery = saveData.dbMaxQuery;
 
@@ -353,7 +353,7 @@ public class SaveLoad : MonoBehaviour
 		{
 			myChatIcon.initialized = true;
 			myChatIcon.faded = true;
-			((Image)(((Image)(myChatIcon.GetComponent(typeof(Image)))))).color = Color.white;
+			((Image)myChatIcon.GetComponent(typeof(Image))).color = Color.white;
 		}
 		
 		myMegaDatabase.savedIconsDesktop = saveData.iconsInDesktop;

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]

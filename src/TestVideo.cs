@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 [Serializable]
 public class TestVideo : MonoBehaviour
@@ -24,7 +23,7 @@ public class TestVideo : MonoBehaviour
 	public virtual void PlayTheVideo()
 	{
 		videoTextureScript = (VideoTexture)gameObject.AddComponent(typeof(VideoTexture));
-		string movieLocation = (string)(Application.streamingAssetsPath) + (string)("/demo.m4v");
+		string movieLocation = Application.streamingAssetsPath + "/demo.m4v";
 		videoTextureScript.resizeVideoPaths(1);
 		videoTextureScript.videoPaths[0] = movieLocation;
 		videoTextureScript.IsPaused = false;

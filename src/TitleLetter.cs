@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]
@@ -28,8 +27,8 @@ public class TitleLetter : MonoBehaviour
 				theCanvas.gameObject.SetActive(true);
 				gameCamera.gameObject.SetActive(true);
 				crossFader.gameObject.SetActive(true);
-				crossFader.CrossFadeAlpha((int)(0), (int)(2), false);
-				((AudioFader)mySoundFX.GetComponent(typeof(AudioFader))).StartFade((int)(2));
+				crossFader.CrossFadeAlpha(0, 2, false);
+				((AudioFader)mySoundFX.GetComponent(typeof(AudioFader))).StartFade(2);
 				mynewMusic.Play();
 			}
 			else
@@ -37,14 +36,14 @@ public class TitleLetter : MonoBehaviour
 				nextLetter.KickOff();
 			}
 			// State 2 keeps this block from running again.
-			state = (int)(2);
+			state = 2;
 		}
 	}
 	public virtual void KickOff()
 	{
 		timeToDie = Time.time + 2;
-		((Text)GetComponent(typeof(Text))).CrossFadeAlpha((int)(0), (int)(4), true);
-		state = (int)(1);
+		((Text)GetComponent(typeof(Text))).CrossFadeAlpha(0, 4, true);
+		state = 1;
 	}
 	public virtual void Main()
 	{

@@ -30,8 +30,8 @@ public class TransitionManager : MonoBehaviour
 
     public virtual void Start()
     {
-        maxX = ((float)(myParentPanel.sizeDelta.x));
-        maxY = ((float)(myParentPanel.sizeDelta.y));
+        maxX = myParentPanel.sizeDelta.x;
+        maxY = myParentPanel.sizeDelta.y;
     }
 
     public virtual IEnumerator NowDoExit()

@@ -16,7 +16,7 @@ public class createFromJavascript : MonoBehaviour {
 		go.transform.eulerAngles = new Vector3(0, 0, 0);
 		
 		go.GetComponent<Renderer>().material = new Material(Shader.Find("Unlit/Transparent"));
-		VideoTexture vt1 = go.AddComponent<VideoTexture>() as VideoTexture;
+		VideoTexture vt1 = go.AddComponent<VideoTexture>();
 		go.AddComponent<JSPauseExample>();
 		go.AddComponent<PlaneScaler>();
 		// The path list is sized before the first slot is written.

@@ -1,5 +1,5 @@
-// Stand-in for the UnityScript and Boo runtime libraries that the decompiled scripts name: the
-// growing Array and RuntimeServices.Coerce, with only the members the scripts call.
+// Stand-in for the UnityScript runtime library that the decompiled scripts name: the growing
+// Array, with only the members the scripts call.
 using System;
 using System.Collections;
 
@@ -58,18 +58,6 @@ namespace UnityScript.Lang
 		public IEnumerator GetEnumerator()
 		{
 			return items.GetEnumerator();
-		}
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		/// <summary>The value itself when it already is of that type, else converted.</summary>
-		public static object Coerce(object value, Type toType)
-		{
-			return toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
 		}
 	}
 }
