@@ -278,11 +278,11 @@ public class ChatBox : MonoBehaviour {
 	/// over the dark body text.
 	/// </summary>
 	public void AddText(string text,Color color) {
-		string mytim = null;
+		string speaker = null;
 		if (text.Contains(":")) {
-			mytim = text.Substring(0,text.IndexOf(":")+1);
+			speaker = text.Substring(0,text.IndexOf(":")+1);
 		}else {
-			mytim = string.Empty;
+			speaker = string.Empty;
 		}
 		Text myText = null;
 		Text myText0=null;
@@ -304,9 +304,9 @@ public class ChatBox : MonoBehaviour {
 		v2p2.y = newy;
 		myText.rectTransform.anchoredPosition = v2p2;
 
-		if (mytim != string.Empty) {
+		if (speaker != string.Empty) {
 			myText0 = Instantiate(textPrefab);
-			myText0.text = mytim;
+			myText0.text = speaker;
 			myText0.color = color;
 			myText0.transform.SetParent(myTextContainer.transform,false);
 			myText0.gameObject.transform.SetAsLastSibling();

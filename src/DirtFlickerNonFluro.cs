@@ -18,11 +18,11 @@ public class DirtFlickerNonFluro : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Image i = (Image) GetComponent(typeof(Image));
+		Image image = (Image) GetComponent(typeof(Image));
 		float flick1 = Mathf.Sin(Time.time * speed) *  Mathf.Cos(Time.time * 2* speed) *  (max-min) + min;
 		float flick2 = Mathf.Sin(Time.time * semiSpeed) *  Mathf.Cos(Time.time * 2* semiSpeed) *  semiDelta;
 		// The sum can fall outside 0 to 1.
-		float al = flick1 + flick2;
-		i.color = new Color (i.color.r,i.color.g,i.color.b,al);
+		float alpha = flick1 + flick2;
+		image.color = new Color (image.color.r,image.color.g,image.color.b,alpha);
 	}
 }

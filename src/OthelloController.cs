@@ -116,7 +116,7 @@ public class OthelloController : MonoBehaviour
 	/// </summary>
 	public virtual bool CanPlayerMove()
 	{
-		bool c = false;
+		bool canMove = false;
 		for (int i = 0; i < 64; i++)
 		{
 			if (buttonArray[i].value == 0)
@@ -133,7 +133,7 @@ public class OthelloController : MonoBehaviour
 						((Image)buttonArray[i].GetComponent(typeof(Image))).overrideSprite = Sprite.Create(cross, new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f), 1f);
 						((Image)buttonArray[i].GetComponent(typeof(Image))).color = new Color(118f / 255f, 0f, 1f, 1f);
 					}
-					c = true;
+					canMove = true;
 				}
 				else
 				{
@@ -142,7 +142,7 @@ public class OthelloController : MonoBehaviour
 				}
 			}
 		}
-		return c;
+		return canMove;
 	}
 	/// <summary>
 	/// Builds 64 buttons, 32 units apart, rows running downward, then places the four standard
@@ -276,19 +276,19 @@ public class OthelloController : MonoBehaviour
 				{
 					continue;
 				}
-				int sec = BoardValue(i, j);
+				int neighbour = BoardValue(i, j);
 				// A direction is followed only if the adjacent disc belongs to the opponent.
-				if (sec == 0 || sec == colour)
+				if (neighbour == 0 || neighbour == colour)
 				{
 					continue;
 				}
 				int xdir = i - x;
 				int ydir = j - y;
-				int mulitplier = 1;
+				int multiplier = 1;
 				while (true)
 				{
-					int xValue = x + mulitplier * xdir;
-					int yValue = y + mulitplier * ydir;
+					int xValue = x + multiplier * xdir;
+					int yValue = y + multiplier * ydir;
 					if (xValue < 0 || yValue < 0 || xValue > 7 || yValue > 7)
 					{
 						break;
@@ -298,7 +298,7 @@ public class OthelloController : MonoBehaviour
 						break;
 					}
 					// Reaching an own disc closes the line; the cells between, steps 1 to
-					// mulitplier - 1, are the captured ones.
+					// multiplier - 1, are the captured ones.
 					if (BoardValue(xValue, yValue) == colour)
 					{
 						valid = true;
@@ -306,7 +306,7 @@ public class OthelloController : MonoBehaviour
 						if (change_ok)
 						{
 							step = 1;
-							while (step < mulitplier)
+							while (step < multiplier)
 							{
 								int xV = x + step * xdir;
 								int yV = y + step * ydir;
@@ -318,7 +318,7 @@ public class OthelloController : MonoBehaviour
 						}
 						break;
 					}
-					mulitplier++;
+					multiplier++;
 				}
 			}
 		}

@@ -48,11 +48,9 @@ public class SaveLoad : MonoBehaviour
     public virtual void DebugDump()
     {
         int probeIndex = 0;
-        ArrayList temp;
-        foreach (ArrayList probe_1 in myMegaDatabase.dataUID)
+        foreach (ArrayList probe in myMegaDatabase.dataUID)
         {
-            temp = probe_1;
-            print("flag(" + probeIndex + ") = " + temp[4]);
+            print("flag(" + probeIndex + ") = " + probe[4]);
 
             probeIndex = (probeIndex + 1);
         }
@@ -74,10 +72,8 @@ public class SaveLoad : MonoBehaviour
 		int counter = 0;
 		foreach (ArrayList probe in myMegaDatabase.dataUID)
 		{
-			ArrayList temp = probe;
-			
-			playerTags[counter] = temp[7];
-			playerFlags[counter] = temp[4];
+			playerTags[counter] = probe[7];
+			playerFlags[counter] = probe[4];
 			
 			counter = (counter + 1);
 		}
@@ -92,22 +88,22 @@ public class SaveLoad : MonoBehaviour
 		Array backX = new Array();
 		Array backY = new Array();
 		
-		RectTransform temp2 = null;
+		RectTransform rect = null;
 		
 		foreach(Transform t in myMegaDatabase.recycleBin.transform)
 		{
 			binArray.Add(t.gameObject.name);
-			temp2 = ((RectTransform)(t.GetComponent(typeof(RectTransform))));
-			backX.Add(temp2.anchoredPosition.x);
-			backY.Add(temp2.anchoredPosition.y);
+			rect = (RectTransform)t.GetComponent(typeof(RectTransform));
+			backX.Add(rect.anchoredPosition.x);
+			backY.Add(rect.anchoredPosition.y);
 		}
 		
 		foreach(Transform t in myMegaDatabase.desktopContainer.transform)
 		{
 			desktopArray.Add(t.gameObject.name);
-			temp2 = ((RectTransform)(t.GetComponent(typeof(RectTransform))));
-			deskX.Add(temp2.anchoredPosition.x);
-			deskY.Add(temp2.anchoredPosition.y);
+			rect = (RectTransform)t.GetComponent(typeof(RectTransform));
+			deskX.Add(rect.anchoredPosition.x);
+			deskY.Add(rect.anchoredPosition.y);
 		}
 		
 		// put datas into saveData structure to be saved, and returned when loaded
@@ -166,12 +162,10 @@ public class SaveLoad : MonoBehaviour
 		Array txtArray = new Array();
 		Array txtColor = new Array();
 
-		string tempColor = "";
 		Text tempText;
 
 		foreach(Transform t in myChatContainer.transform)
 		{
-			tempColor = "";
 			tempText = ((Text)(t.GetComponent(typeof(Text))));
 			txtArray.Add(tempText.text);
 
@@ -283,36 +277,33 @@ public class SaveLoad : MonoBehaviour
         string[] tempTags = saveData.playerTags;
         bool[] tempFlags = saveData.playerFlags;
         int counter = 0;
-        ArrayList temp;
         foreach (ArrayList probe in myMegaDatabase.dataUID)
         {
-            temp = probe;
-
-            temp[7] = tempTags[counter];
-            temp[4] = tempFlags[counter];
+            probe[7] = tempTags[counter];
+            probe[4] = tempFlags[counter];
 
             counter = counter + 1;
-            if (Equals(temp[4], true))
+            if (Equals(probe[4], true))
             {
                 myMegaDatabase.recordsRead = myMegaDatabase.recordsRead + 1;
 				
-				if (Equals(temp[10], true))
+				if (Equals(probe[10], true))
 				{
 					myMegaDatabase.plotFlags[0] = 1;
 				}
-				if (Equals(temp[11], true))
+				if (Equals(probe[11], true))
 				{
 					myMegaDatabase.plotFlags[1] = 1;
 				}
-				if (Equals(temp[12], true))
+				if (Equals(probe[12], true))
 				{
 					myMegaDatabase.plotFlags[2] = 1;
 				}
-				if (Equals(temp[13], true))
+				if (Equals(probe[13], true))
 				{
 					myMegaDatabase.plotFlags[3] = 1;
 				}
-				if (Equals(temp[14], true))
+				if (Equals(probe[14], true))
 				{
 					myMegaDatabase.plotFlags[4] = 1;
 				}

@@ -64,12 +64,12 @@ public class TransitionManager : MonoBehaviour
             }
             else // fading!
             {
-                float temp = 1 - (timetoDie - Time.time) / fadeTime;
-                float temp2 = (Mathf.Max((1 - (timetoDie - Time.time) / fadeTime), 0.5f) - 0.5f) * 2;
-                myParentPanel.sizeDelta = new Vector2((maxX) / 2 + (maxX) / 2 * (1 - temp), (maxY) / 3 + (maxY) / 3 * 2 * (1 - temp));
-                ftb.color = new Color(0, 0, 0, temp2);
-                ftw.color = new Color(1, 1, 1, Mathf.Min(temp * 4, 1f));
-                faceLight.baseLight = temp * .85f;
+                float progress = 1 - (timetoDie - Time.time) / fadeTime;
+                float blackAlpha = (Mathf.Max((1 - (timetoDie - Time.time) / fadeTime), 0.5f) - 0.5f) * 2;
+                myParentPanel.sizeDelta = new Vector2((maxX) / 2 + (maxX) / 2 * (1 - progress), (maxY) / 3 + (maxY) / 3 * 2 * (1 - progress));
+                ftb.color = new Color(0, 0, 0, blackAlpha);
+                ftw.color = new Color(1, 1, 1, Mathf.Min(progress * 4, 1f));
+                faceLight.baseLight = progress * .85f;
 
             }
         }
