@@ -324,7 +324,4 @@ public class OthelloController : MonoBehaviour
 		}
 		return valid;
 	}
-	public virtual void Main()
-	{
-	}
 }

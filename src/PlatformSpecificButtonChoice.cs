@@ -17,7 +17,4 @@ public class PlatformSpecificButtonChoice : MonoBehaviour
 	{
 		pcButton.Select();
 	}
-	public virtual void Main()
-	{
-	}
 }

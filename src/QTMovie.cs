@@ -34,7 +34,4 @@ public class QTMovie : MonoBehaviour
 		videoTextureScript.LoopType = VideoTexture.VideoLoopType.LoopVideo;
 		videoTextureScript.VideoVolume = 1f;
 	}
-	public virtual void Main()
-	{
-	}
 }

@@ -66,7 +66,4 @@ public class SettingsWindow : MonoBehaviour
 			reflectionImage.enabled = true;
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }

@@ -11,7 +11,4 @@ public class SetupEventValues : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-	public virtual void Main()
-	{
-	}
 }

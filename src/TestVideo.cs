@@ -30,7 +30,4 @@ public class TestVideo : MonoBehaviour
 		videoTextureScript.VideoVolume = 1f;
 		videoTextureScript.LoopType = VideoTexture.VideoLoopType.LoopVideo;
 	}
-	public virtual void Main()
-	{
-	}
 }

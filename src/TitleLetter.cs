@@ -45,7 +45,4 @@ public class TitleLetter : MonoBehaviour
 		((Text)GetComponent(typeof(Text))).CrossFadeAlpha(0, 4, true);
 		state = 1;
 	}
-	public virtual void Main()
-	{
-	}
 }

@@ -24,7 +24,4 @@ public class ToggleGUI : MonoBehaviour
 			obj.SetActive(true);
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }

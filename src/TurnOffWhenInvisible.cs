@@ -16,7 +16,4 @@ public class TurnOffWhenInvisible : MonoBehaviour
 			gameObject.SetActive(false);
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }
