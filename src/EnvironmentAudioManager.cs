@@ -73,7 +73,7 @@ public class EnvironmentAudioManager : MonoBehaviour
 			mysfx = keyboardSFX[(int)(UnityEngine.Random.Range((keyboardSFX.Length-1f)*2f/3f,(keyboardSFX.Length-1f)))];
 		}
 		// at this point, we are ready to play the audio. Now come the D sounds.
-		if (keyboardOrderString.Contains(String.Empty + (lastChar))==true)
+		if (keyboardOrderString.Contains(lastChar.ToString()))
 		{
 			// the sound should be based on where the lastChar is...
 			float newPan = keyboardOrderString.LastIndexOf(lastChar);
