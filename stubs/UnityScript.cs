@@ -24,11 +24,6 @@ namespace UnityScript.Lang
 			return from == null ? null : new Array(from);
 		}
 
-		public int length
-		{
-			get { return items.Count; }
-		}
-
 		public object this[int index]
 		{
 			get { return items[index]; }
